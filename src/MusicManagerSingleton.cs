@@ -11,7 +11,16 @@ public class MusicManagerSingleton : MonoBehaviour
 		DontDestroyOnLoad(this.gameObject.GetComponent<AudioSource>());
 	}
 
+    static MusicManagerSingleton m_instance;
+
     void Awake()
     {
+        // The newest music object replaces the one kept from an earlier visit, at once, so that
+        // GameObject.Find meets only the new one.
+        if (m_instance != null)
+        {
+            DestroyImmediate(m_instance.gameObject);
+        }
+        m_instance = this;
     }
 }
