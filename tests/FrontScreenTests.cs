@@ -128,6 +128,8 @@ public class FrontScreenTests
         Assert.False(radios[2].IsOn());
         Assert.Equal(radios[0].transform.position.x + 0.75f, radios[1].transform.GetChild(0).position.x, 3);
         Assert.NotNull(Game.Find("MusicManager"));
+        PlayerPrefs.SetInt("SFX On", 1);
+        PlayerPrefs.SetInt("JoystickSwap", 0);
     }
 
     [Fact]

@@ -16,6 +16,7 @@ static class Game
     public static void Start(string scene, bool demo = false, params string[] pads)
     {
         SplashManager.demoMode = demo;
+        PlayerController.bTutorialRunning = false;
         Program.Start(scene);
         foreach (string pad in pads)
         {
@@ -52,6 +53,13 @@ static class Game
     public static T Get<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
+    }
+
+    // Sets a pickup down on a player, as if the player had walked onto it.
+    public static void PutOn(string tag, string player)
+    {
+        GameObject.FindGameObjectWithTag(tag).transform.position = Find(player).transform.position;
+        Run("wait 0.05");
     }
 
     public static string Sprite(string name)
