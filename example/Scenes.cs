@@ -264,7 +264,7 @@ public static class Scenes
         pm.m_forkPowerupPrefab = Pickup<ForkPellet>("fork", "Fork Pickup");
         pm.m_sheepPowerupPrefab = Pickup<SheepPellet>("zleep", "Sheep Pickup");
         // The sheep waits at the top until a pellet sends it.
-        pm.m_sheepPrefab = Prefab("sheep", "sheep", 0.6f);
+        pm.m_sheepPrefab = Prefab("sheep", "sheep", 0.8f);
         pm.m_sheepPrefab.transform.position = new Vector2(0f, 4f);
         pm.m_sheepPrefab.AddComponent<SheepScript>();
         pm.m_sheepPrefab.AddComponent<PathfindingAgent>().m_speed = 3.5f;
