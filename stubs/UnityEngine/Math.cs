@@ -91,6 +91,6 @@ namespace UnityEngine
 
         // The int form's max is exclusive, the float form's inclusive.
         public static int Range(int min, int max) { return min >= max ? min : m_random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)m_random.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (float)(m_random.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min); }
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
 
     public class LineRenderer : Component
     {
-        public Vector3[] m_positions = new Vector3[0];
+        internal Vector3[] m_positions = new Vector3[0];
 
         public int positionCount
         {
@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public class Camera : Component
     {
-        public float orthographicSize = 5f;
+        internal float m_size = 5f;
 
         public static Camera main
         {
@@ -54,14 +54,14 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            float scale = Screen.height / (2 * orthographicSize);
+            float scale = Screen.height / (2 * m_size);
             Vector3 c = transform.position;
             return new Vector3((position.x - c.x) * scale + Screen.width / 2f, (position.y - c.y) * scale + Screen.height / 2f, position.z - c.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float scale = Screen.height / (2 * orthographicSize);
+            float scale = Screen.height / (2 * m_size);
             Vector3 c = transform.position;
             return new Vector3((position.x - Screen.width / 2f) / scale + c.x, (position.y - Screen.height / 2f) / scale + c.y, position.z + c.z);
         }
