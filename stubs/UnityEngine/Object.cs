@@ -189,7 +189,7 @@ namespace UnityEngine
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
-        public Vector3 localPosition;
+        internal Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         // World space: children move with their parent.
