@@ -5,7 +5,7 @@ public class WallController: MonoBehaviour {
     public bool m_displayToInvisiblePlayer= true;
 
 	void Start () {
-        this.GetComponent<SpriteRenderer>().sortingOrder= SortingLayer.GetLayerValueFromName("wall_sort_layer");
+        this.GetComponent<SpriteRenderer>().sortingLayerName= "wall_sort_layer";
 
         MakeVisible();
     }

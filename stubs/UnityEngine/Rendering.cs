@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public int sortingOrder;
+        public string sortingLayerName = "Default";
 
         public Bounds bounds
         {
@@ -71,11 +71,6 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-    }
-
-    public static class SortingLayer
-    {
-        public static int GetLayerValueFromName(string name) { return 0; }
     }
 
     public static class Cursor
