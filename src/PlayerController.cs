@@ -82,7 +82,7 @@ public class PlayerController : MonoBehaviour {
 
         Vector3 p = new Vector2(Screen.width, Screen.height);
 
-        p = Camera.main.WorldToScreenPoint(p);
+        p = Camera.main.ScreenToWorldPoint(p);
         m_screenWidth = p.x;
         m_screenHeight = p.y;
 

@@ -14,6 +14,10 @@ public class ArenaTests
     {
         PlayerPrefs.SetInt("JoystickSwap", 0);
         Game.Start("transition", false, "Microsoft Xbox", "Sony DS4");
+        // The players keep the screen's extents in world units, and walls draw on their own layer.
+        Assert.Equal(8.89f, Game.Get<PlayerController>("Blue").m_screenWidth, 2);
+        Assert.Equal(5f, Game.Get<PlayerController>("Blue").m_screenHeight, 2);
+        Assert.All(Game.Find("walls").GetComponentsInChildren<SpriteRenderer>(), r => Assert.Equal("wall_sort_layer", r.sortingLayerName));
         Game.Run("axis GP1 Horizontal 1\naxis GP2 Vertical 1\nwait 2\naxis GP1 Horizontal 0");
         // The visible walls at x = -3 and y = 3 stop them.
         Assert.InRange(At("Blue").x, -3.6f, -3.45f);
