@@ -120,6 +120,8 @@ public class PlayerController : MonoBehaviour {
         }
         m_bFrozen = true;
         InvokeRepeating("CreateZ", 0.0f, 0.9f);
+        // A freeze while frozen restarts the 3.6 s, so the earlier unfreeze must not end it.
+        StopAllCoroutines();
         StartCoroutine(Unfreeze());
     }
     void CreateZ()

@@ -261,6 +261,8 @@ namespace UnityEngine
             float wait = routine.Current is WaitForSeconds w ? w.m_seconds : Engine.FRAME / 2;
             Engine.Schedule(new Engine.Timer { m_owner = this, m_due = Engine.m_time + wait, m_run = () => StartCoroutine(routine) });
         }
+
+        public void StopAllCoroutines() { Engine.m_timers.RemoveAll(t => t.m_owner == (object)this && t.m_name == null); }
     }
 
     public class WaitForSeconds
