@@ -23,12 +23,12 @@ public class SheepPellet : MonoBehaviour {
 
             // An existing sheep is reused and keeps its position. Only a newly made one starts at
             // the pellet.
-            GameObject nodeNeko = GameObject.FindGameObjectWithTag("sheep");
+            GameObject sheep = GameObject.FindGameObjectWithTag("sheep");
 
             bool newSheep = true;
-            if (nodeNeko == null)
+            if (sheep == null)
             {
-                nodeNeko = Instantiate(m_sheepPrefab);
+                sheep = Instantiate(m_sheepPrefab);
             }
             else
             {
@@ -37,12 +37,12 @@ public class SheepPellet : MonoBehaviour {
 
             if (newSheep)
             {
-                nodeNeko.transform.position = transform.position;
+                sheep.transform.position = transform.position;
             }
-            nodeNeko.transform.SetParent(transform.parent);
+            sheep.transform.SetParent(transform.parent);
             // The chaser targets the opponent of the player who picked up the pellet.
-            nodeNeko.GetComponent<SheepScript>().SetTarget(player.m_enemy);
-            m_nodeGridScript.StartChase(nodeNeko, player.m_enemy);
+            sheep.GetComponent<SheepScript>().SetTarget(player.m_enemy);
+            m_nodeGridScript.StartChase(sheep, player.m_enemy);
             Destroy(gameObject);
         }
     }
