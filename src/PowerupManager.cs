@@ -241,8 +241,8 @@ public class PowerupManager : MonoBehaviour {
         }
 
         // At most one fork pickup can exist at a time.
-        GameObject[] sheepPellets = GameObject.FindGameObjectsWithTag("Fork Pickup");
-        if (sheepPellets != null && sheepPellets.Length > 0)
+        GameObject[] forkPickups = GameObject.FindGameObjectsWithTag("Fork Pickup");
+        if (forkPickups != null && forkPickups.Length > 0)
         {
             return;
         }
