@@ -248,7 +248,7 @@ public class MenuManager : MonoBehaviour
 					// The wrap relies on Menu values running contiguously from PLAY_MENU to
 					// CREDITS_MENU. Reordering or adding entries changes the cycle.
 					m_menuSelected++;
-					if ( (int)m_menuSelected > (int)Menu.CREDITS_MENU )
+					if ( m_menuSelected > Menu.CREDITS_MENU )
 					{
 						m_menuSelected = Menu.PLAY_MENU;
 					}
@@ -278,7 +278,7 @@ public class MenuManager : MonoBehaviour
 				else
 				{
 					m_menuSelected--;
-					if ( (int)m_menuSelected < (int)Menu.PLAY_MENU)
+					if ( m_menuSelected < Menu.PLAY_MENU)
 					{
 						m_menuSelected = Menu.CREDITS_MENU;
 					}

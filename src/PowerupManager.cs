@@ -167,7 +167,7 @@ public class PowerupManager : MonoBehaviour {
 
     Vector2 GetValidPosition(float raycastDistance)
     {
-        Vector2 newPosition = (Vector2)Camera.main.ScreenToWorldPoint(new Vector2(Random.Range(0, Screen.width),
+        Vector2 newPosition = Camera.main.ScreenToWorldPoint(new Vector2(Random.Range(0, Screen.width),
             Random.Range(0, Screen.height)));
         bool bSuccessfulPlacement = false;
         while (!bSuccessfulPlacement)
@@ -225,7 +225,7 @@ public class PowerupManager : MonoBehaviour {
             }
             if (!bSuccessfulPlacement)
             {
-                newPosition = (Vector2)Camera.main.ScreenToWorldPoint(new Vector2(Random.Range(0, Screen.width),
+                newPosition = Camera.main.ScreenToWorldPoint(new Vector2(Random.Range(0, Screen.width),
                     Random.Range(0, Screen.height)));
             }
         }
@@ -297,7 +297,7 @@ public class PowerupManager : MonoBehaviour {
         // screen point because it is parented to the canvas.
         pos.y -= 0.55f;
         GameObject Tip = Instantiate(prefab, FindObjectOfType<Canvas>().transform);
-        Vector2 pos2 = (Vector2)Camera.main.WorldToScreenPoint(pos);
+        Vector2 pos2 = Camera.main.WorldToScreenPoint(pos);
         Tip.transform.position = pos2;
         return Tip;
     }
