@@ -189,7 +189,7 @@ public class PowerupManager : MonoBehaviour {
                 bSuccessfulPlacement = false;
             }
             hit = Physics2D.Raycast(newPosition, new Vector2(1.2f, 1.2f), raycastDistance);
-            if (hit.normal == new Vector2(-1.2f, -1f) || hit.collider != null)
+            if (hit.normal == new Vector2(-1.2f, -1.2f) || hit.collider != null)
             {
                 bSuccessfulPlacement = false;
             }
